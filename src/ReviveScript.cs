@@ -1,0 +1,56 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Revive countdown panel; when it runs out the player gets the game-over screen.
+/// </summary>
+public class ReviveScript : MonoBehaviour {
+
+
+    public float waitTime;
+    public Text reviveTimeText;
+    public Slider revivePanelSlider;
+    public CarController_Mobile controller_Mobile;
+    public GameObject gameOverPanel;
+
+    private AdType adType;
+    // Use this for initialization
+    public void OnEnable()
+    {
+        // Restarted every time the panel is enabled, so each death gets a fresh 5-second window.
+        waitTime = 5;
+        ConsoliAds.Instance.LoadRewarded(1);
+        revivePanelSlider.value = 5;
+        StartCoroutine(WaitForRevive());
+    }
+
+
+    public IEnumerator WaitForRevive()
+    {
+        while (waitTime > 0)
+        {
+            reviveTimeText.text = string.Empty+(int)waitTime;
+            revivePanelSlider.value = waitTime;
+            // Drops 0.04 every 0.02 s of real time, about twice real speed, so 5 lasts roughly 2.5
+            // s while timeScale is 0.
+            waitTime -= 0.04f;
+            yield return new WaitForSecondsRealtime(0.02f);
+        }
+        NoButton();
+        this.gameObject.SetActive(false);
+    }
+
+    public void YesButton()
+    {
+        RewardedVideoManager.instance.adType = AdType.REVIVE;
+        ConsoliAds.Instance.ShowRewardedVideo(1);
+    }
+
+    public void NoButton()
+    {
+        gameOverPanel.SetActive(true);
+        controller_Mobile.CrashCarAt();
+    }
+}
