@@ -1,0 +1,5 @@
+public enum CarState
+{
+    MoveForward,
+    Drifting
+}

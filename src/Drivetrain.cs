@@ -1,0 +1,6 @@
+public enum Drivetrain
+{
+    FrontWheel,
+    RearWheel,
+    AllWheel
+}
