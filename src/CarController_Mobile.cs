@@ -194,6 +194,8 @@ public class CarController_Mobile : MonoBehaviour
             distVal = PlayerPrefs.GetInt("reviveDistance");
             GameManager.instance.driftScore = PlayerPrefs.GetInt("reviveDrift");
             GameManager.instance.coinScore = PlayerPrefs.GetInt("reviveCoins");
+            // Restored once: a later restart or new run starts from zero.
+            isRevived = false;
         }
 
         targetFLRotation = Quaternion.LookRotation(currDirection, trans.up); // Set tires in correct direction

@@ -106,7 +106,7 @@ public class GameManager : MonoBehaviour {
         // Forces the score label to read 0 at scene start.
         AddDriftScore(0);
         corners = 0;
-        if (PlayerPrefs.GetInt("RemoveAds") == 1)
+        if (PlayerPrefs.GetInt("Remove_Ads") == 1)
         {
             removeAdsButton.SetActive(false);
         }
@@ -331,10 +331,10 @@ public class GameManager : MonoBehaviour {
 
     private void OnDoubleCoinsComplete()
     {
-        // Doubling runs after GameOver already added coinScore once, so this adds the doubled
-        // amount on top; 10 coins become 20 here and 30 are banked in total.
-        coinScore = coinScore * 2;
+        // Doubling runs after GameOver already banked coinScore once, so the same amount again
+        // is banked; 10 coins become 20 here and 20 are banked in total.
         PlayerPrefs.SetInt(GameConstants.currency, PlayerPrefs.GetInt(GameConstants.currency) + coinScore);
+        coinScore = coinScore * 2;
         coinScoreText.text = string.Empty + coinScore;
     }
 
@@ -344,9 +344,7 @@ public class GameManager : MonoBehaviour {
         cam.Shake(1f, 0.6f);
         gameWindow.SetActive(false);
         gameOverWindow.SetActive(true);
-        // SaveHighscore adds coinScore to currency again, so GameOver credits the run's coins
-        // twice.
-        PlayerPrefs.SetInt(GameConstants.currency, PlayerPrefs.GetInt(GameConstants.currency) + coinScore);
+        // SaveHighscore banks the run's coins.
         SaveHighscore();
 
         showRateUspanel();

@@ -90,7 +90,7 @@ public class MainMenu : MonoBehaviour
 		SetSliderMinMaxValues();
         ShowCar();
         Shader.SetGlobalFloat("_BlinkingValue", 0.0f);
-        if (PlayerPrefs.GetInt("RemoveAds") == 1)
+        if (PlayerPrefs.GetInt("Remove_Ads") == 1)
         {
             removeAdBtn.SetActive(false);
         }

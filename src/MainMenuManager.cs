@@ -18,7 +18,7 @@ public class MainMenuManager : MonoBehaviour
 
     void Awake()
     {
-        if (PlayerPrefs.GetInt("RemoveAds") == 1)
+        if (PlayerPrefs.GetInt("Remove_Ads") == 1)
         {
             removeAdBtn.SetActive(false);
         }

@@ -33,9 +33,8 @@ public class ReviveScript : MonoBehaviour {
         {
             reviveTimeText.text = string.Empty+(int)waitTime;
             revivePanelSlider.value = waitTime;
-            // Drops 0.04 every 0.02 s of real time, about twice real speed, so 5 lasts roughly 2.5
-            // s while timeScale is 0.
-            waitTime -= 0.04f;
+            // Drops 0.02 every 0.02 s of real time, so 5 lasts 5 s even while timeScale is near 0.
+            waitTime -= 0.02f;
             yield return new WaitForSecondsRealtime(0.02f);
         }
         NoButton();

@@ -107,7 +107,7 @@ public class RewardedVideoManager : MonoBehaviour {
 
     public bool IsLoaded()
     {
-        // Checks placement 2, while the shown ad buttons use placement 1.
-        return ConsoliAds.Instance.IsRewardedVideoAvailable(2);
+        // The placement the rewarded videos are loaded and shown at.
+        return ConsoliAds.Instance.IsRewardedVideoAvailable(1);
     }
 }
