@@ -33,9 +33,9 @@ public class ReviveScript : MonoBehaviour {
         {
             reviveTimeText.text = string.Empty+(int)waitTime;
             revivePanelSlider.value = waitTime;
-            // Drops 0.02 every 0.02 s of real time, so 5 lasts 5 s even while timeScale is near 0.
-            waitTime -= 0.02f;
-            yield return new WaitForSecondsRealtime(0.02f);
+            // Drops by the real time of each frame, so 5 lasts 5 s even while timeScale is near 0.
+            waitTime -= Time.unscaledDeltaTime;
+            yield return null;
         }
         NoButton();
         this.gameObject.SetActive(false);
