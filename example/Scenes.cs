@@ -285,7 +285,7 @@ static class Scenes
             lm.levels[i] = Node(null, "Level" + (i + 1));
             lm.levels[i].SetActive(false);
             lm.startingPositions[i] = Node(null, "Start" + (i + 1));
-            lm.startingPositions[i].transform.position = new Vector3(i * 100f, 0f, 0f);
+            lm.startingPositions[i].transform.position = new Vector3(10f + i * 100f, 0f, 0f);
         }
         GamePlayManager gpm = Wire(Add<GamePlayManager>("GamePlayManager"), canvas, Sounds("btnSource", "fireSound", "gpSound"));
         gpm.playerCar = player;

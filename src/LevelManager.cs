@@ -85,6 +85,9 @@ public class LevelManager : MonoBehaviour
     }
     public void startGame()
     {
+        // Play begins after the fade: the timer runs and Escape can pause.
+        gpm.timeObj.SetActive(true);
+        GameConstants.pauseCheck = true;
         switch(GameConstants.activeLevel)
         {
             case 1:
