@@ -6,6 +6,7 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 /// <summary>
 /// Plays Unity's part for the scripts: the build order of scenes, one command a line of input, the
@@ -27,8 +28,15 @@ public class Host
         Engine.LoadScene(0);
     }
 
-    /// <summary>Runs one command; returns what it prints.</summary>
+    /// <summary>Runs one command; returns what it prints. The player quits when the game asks to.</summary>
     public string Run(string line)
+    {
+        string output = Command(line);
+        if (Application.quitRequested && !Quit) Command("quit");
+        return output;
+    }
+
+    string Command(string line)
     {
         string[] w = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0 || w[0].StartsWith("#")) return "";
@@ -61,6 +69,7 @@ public class Host
             case "show":
                 return Show();
             case "quit":
+                // Prefs are saved on quit, as Unity saves them.
                 PlayerPrefs.Save();
                 Quit = true;
                 return "";
@@ -74,23 +83,18 @@ public class Host
 
     public void Frames(int n)
     {
-        for (int i = 0; i < n && !Quit; i++)
-        {
-            Engine.Frame(FrameTime);
-            // The player quits; prefs are saved as Unity saves them on quit.
-            if (Application.quitRequested) Run("quit");
-        }
+        for (int i = 0; i < n && !Application.quitRequested; i++) Engine.Frame(FrameTime);
     }
 
     static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
     /// <summary>The first active object of the type named, as the inspector binds a button to it.</summary>
-    public static T Find<T>() where T : Component { return Find(typeof(T).Name) as T; }
+    public static T Find<T>() where T : Component { return Object.FindObjectOfType(typeof(T)) as T; }
 
     static Component Find(string typeName)
     {
-        return Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponentsInChildren<Component>().Where(c => c.gameObject == g))
-            .FirstOrDefault(c => c.GetType().Name == typeName && (!(c is Behaviour) || ((Behaviour)c).enabled));
+        Type type = typeof(GameManager).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName && typeof(Component).IsAssignableFrom(t));
+        return type == null ? null : Object.FindObjectOfType(type) as Component;
     }
 
     // The full-screen touch area in the drift stage calls the car's OnPointerUpDown.

@@ -19,6 +19,7 @@ public static class Program
             string output = host.Run(line);
             if (output.Length > 0) Console.WriteLine(output);
         }
+        host.Run("quit");
         return 0;
     }
 }

@@ -60,7 +60,6 @@ namespace UnityEngine
             Engine.Register(this);
         }
 
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
         public bool CompareTag(string t) { return tag == t; }
@@ -68,7 +67,7 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             if (active == value) return;
-            if (value) { active = true; Engine.Activate(this); }
+            if (value) { active = true; Engine.Wake(this); }
             else { Engine.Deactivate(this); active = false; }
         }
 

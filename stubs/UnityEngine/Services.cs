@@ -75,7 +75,6 @@ namespace UnityEngine
             if (logFile != null) File.AppendAllText(logFile, text + Environment.NewLine);
         }
         public static void Log(object message) { Write(Convert.ToString(message, CultureInfo.InvariantCulture)); }
-        public static void LogWarning(object message) { Write("Warning: " + message); }
         public static void LogError(object message) { Write("Error: " + message); }
         public static void LogException(Exception e) { Write("Exception: " + e); }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
