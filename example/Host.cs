@@ -141,8 +141,9 @@ public class Host
         if (prop != null) s.AppendLine(prop.name + " " + prop.transform.position);
         CarController_Mobile car = Find<CarController_Mobile>();
         if (car != null) s.AppendLine("car " + car.transform.position + " heading " + car.transform.eulerAngles.y.ToString("F0"));
-        if (Find<TrackGenerator>() != null && GameManager.instance)
-            s.AppendLine("next corner " + Find<TrackGenerator>().GetRowStartPosition(GameManager.instance.GetCorners == 0 ? 0 : 1));
+        TrackGenerator track = Find<TrackGenerator>();
+        if (track != null && GameManager.instance)
+            s.AppendLine("next corner " + track.GetRowStartPosition(GameManager.instance.GetCorners == 0 ? 0 : 1));
         GamePlayManager level = Find<GamePlayManager>();
         if (level != null)
         {
