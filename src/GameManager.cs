@@ -160,6 +160,7 @@ public class GameManager : MonoBehaviour {
     public void offerButtonNo()
     {
         Time.timeScale = 1;
+        offerDialog.SetActive(false);
     }
 
     public void OfferButtonClic()
@@ -191,6 +192,7 @@ public class GameManager : MonoBehaviour {
     public void OfferDialogYesButton()
     {
         Time.timeScale = 1;
+        offerDialog.SetActive(false);
 
 
         RewardedVideoManager.instance.adType = AdType.HEADSTART;

@@ -206,6 +206,7 @@ public class MainMenu : MonoBehaviour
 	{
 		Camera.main.GetComponent<AudioSource>().PlayOneShot(btnSound);
 		ConsoliAds.Instance.ShowInterstitial(2); 
+		exitLayer.SetActive(false);
     }
 	#region moreApps
 	public void onMoreAppsPressed()
@@ -431,6 +432,7 @@ public class MainMenu : MonoBehaviour
 		if (PlayerPrefs.GetInt("car" + currentCar) == 0)
 		{
 			carPriceText.text = "Price is " + prices[currentCar] + " Coins";
+			carPriceText.gameObject.SetActive(true);
 			lockImg.SetActive(true);
 			startBtn.SetActive(false);
 			buyBtn.SetActive(true);

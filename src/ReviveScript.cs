@@ -51,5 +51,6 @@ public class ReviveScript : MonoBehaviour {
     {
         gameOverPanel.SetActive(true);
         controller_Mobile.CrashCarAt();
+        this.gameObject.SetActive(false);
     }
 }

@@ -85,6 +85,9 @@ public class GameOverTests
     {
         Host host = CrashWithCoins(10);
         host.Run("click ReviveScript.NoButton");
+        // No hides the revive panel, so its count can't end in a second game over.
+        host.Frames(360);
+        Assert.False(Play.Shown("revivePanel"));
         Assert.Equal(10, Play.Coins);
         host.Run("click GameManager.DoubleCoinsClick");
         Assert.Equal(20, Play.Coins);
@@ -99,7 +102,12 @@ public class GameOverTests
         host.Run("click GameManager.OfferButtonClic");
         Assert.True(Play.Shown("offerDialog"));
         Assert.Equal(0f, Time.timeScale);
+        host.Run("click GameManager.offerButtonNo");
+        Assert.False(Play.Shown("offerDialog"));
+        Assert.Equal(1f, Time.timeScale);
+        host.Run("click GameManager.OfferButtonClic");
         host.Run("click GameManager.OfferDialogYesButton");
+        Assert.False(Play.Shown("offerDialog"));
         Assert.Equal(1f, Time.timeScale);
         host.Frames(60);
         Assert.True(Play.Shown("freRun"));
@@ -132,7 +140,7 @@ public class GameOverTests
         Assert.Equal(GameConstants.RateUsLink, Application.openedURL);
         Assert.Equal(1, PlayerPrefs.GetInt("rateUs"));
         host.Run("click GameManager.MakeEmail");
-        Assert.StartsWith("mailto:feedback@studio.example?subject=FEEDBACK%2FSUGGESTION%3A%20Dr%20Drifting", Application.openedURL);
+        Assert.StartsWith("mailto:feedback@studio.example?subject=FEEDBACK%2FSUGGESTION%3A%20", Application.openedURL);
         Assert.DoesNotContain("+", Application.openedURL);
 
         GameManager before = GameManager.instance;

@@ -42,6 +42,7 @@ public class LevelModeTests
         host.Run("click MainMenuManager.onPlayPressed");
         host.Frames(2);
         Assert.Equal(1, PlayerPrefs.GetInt("totallevelsno"));
+        Assert.False(Play.Object("1").transform.Find("Lock").gameObject.activeSelf);
 
         host.Run("click LevelSelectionController.levelNoClick 2");
         Assert.True(Play.Shown("levelLocked"));

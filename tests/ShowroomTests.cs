@@ -62,7 +62,9 @@ public class ShowroomTests
         host.Run("click MainMenu.ScrollCar -1");
         Assert.True(Play.Shown("startBtn") && !Play.Shown("lockImg") && !Play.Shown("buyBtn"));
 
+        // A locked car shows its price again after a purchase hid it.
         host.Run("click MainMenu.ScrollCar 2");
+        Assert.True(Play.Shown("carPriceText"));
         host.Run("click MainMenu.showBuyingPanels true");
         Assert.True(Play.Shown("rewardVideoLayer"));
         host.Run("click MainMenu.buyThisVehicle");
@@ -89,6 +91,9 @@ public class ShowroomTests
         Host host = Play.Start();
         host.Frames(2);
         PlayerPrefs.SetInt("car1", 1);
+        host.Run("key Escape");
+        host.Run("click MainMenu.noExit");
+        Assert.False(Play.Shown("exitLayer"));
         host.Run("key Escape");
         Assert.Contains("exitPanelImage: offer car 2", host.Show());
         host.Run("click MainMenu.ExitDialogOfferButton");
