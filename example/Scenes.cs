@@ -247,14 +247,13 @@ static class Scenes
 
         LevelSelectionController select = Add<LevelSelectionController>("LevelSelection");
         select.audioSourceComponent = select.gameObject.AddComponent<AudioSource>();
-        // Level buttons named by their number: a highlight image first, then the lock (level 1 is open, so its lock starts hidden).
+        // Level buttons named by their number: a highlight image first, then the lock.
         select.lockImg = new GameObject[10];
         for (int i = 0; i < 10; i++)
         {
             GameObject button = Node(panel, (i + 1).ToString());
             Node(button, "Highlight").AddComponent<Image>().enabled = false;
             select.lockImg[i] = Node(button, "Lock");
-            select.lockImg[i].SetActive(i > 0);
         }
         select.levelImage = new GameObject[8];
         for (int i = 0; i < 8; i++) select.levelImage[i] = Ui(canvas, "-levelImage" + (i + 1));

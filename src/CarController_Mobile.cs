@@ -118,7 +118,7 @@ public class CarController_Mobile : MonoBehaviour
         GameManager.instance.countDownText.gameObject.SetActive(true);
         GameManager.instance.countDownText.text = string.Empty + (int)countDownTime;
 
-        GetComponent<Rigidbody>().isKinematic = false;
+        GetComponent<Rigidbody>().isKinematic = true;
 
         while (countDownTime > 0f)
         {
@@ -495,7 +495,7 @@ public class CarController_Mobile : MonoBehaviour
     }
     private void MoveForward()
     {
-        GameManager.instance.carSource.Play();
+        if (!GameManager.instance.carSource.isPlaying) { GameManager.instance.carSource.Play(); }
         // Increase current speed to approach top speed
         currentSpeed += carInfo.acceleration * Time.deltaTime;
 
@@ -552,6 +552,7 @@ public class CarController_Mobile : MonoBehaviour
 
         // Lessen speed while drifting so the car can dinamically approach target speed after corner
         currentSpeed -= carInfo.grip * Time.deltaTime;
+        if (currentSpeed <= 0f) { currentSpeed = 0f; }
 
         // This checks the public speed, not currentSpeed. Score accrues at speed / 10 × grip per
         // second, so speed 20 and grip 2 give 4 points per second.

@@ -148,11 +148,10 @@ public class GameManager : MonoBehaviour {
 
 
     void Start () {
-        // Shows the offer button after 3 s and again every 15 s.
-        InvokeRepeating("offerButtonEnable", 3f, 15f);
         ConsoliAds.Instance.LoadRewarded(1);
         if (ConsoliAds.Instance.IsRewardedVideoAvailable(1))
         {
+            // Shows the offer button after 3 s and again every 15 s.
             InvokeRepeating("offerButtonEnable",3f,15f);
         }
 	}
@@ -195,8 +194,15 @@ public class GameManager : MonoBehaviour {
         offerDialog.SetActive(false);
 
 
-        RewardedVideoManager.instance.adType = AdType.HEADSTART;
-        ConsoliAds.Instance.ShowRewardedVideo(1);
+        if (ConsoliAds.Instance.IsRewardedVideoAvailable(1))
+        {
+            RewardedVideoManager.instance.adType = AdType.HEADSTART;
+            ConsoliAds.Instance.ShowRewardedVideo(1);
+        }
+        else
+        {
+            noVideoDialog.SetActive(true);
+        }
 
     }
 
@@ -338,6 +344,8 @@ public class GameManager : MonoBehaviour {
         PlayerPrefs.SetInt(GameConstants.currency, PlayerPrefs.GetInt(GameConstants.currency) + coinScore);
         coinScore = coinScore * 2;
         coinScoreText.text = string.Empty + coinScore;
+        // The offer is spent, so a later video can't double the run's coins again.
+        doubleCoinsButton.SetActive(false);
     }
 
     public void GameOver()

@@ -70,7 +70,7 @@ public class GamePlayManager : MonoBehaviour
     {
         if (GameConstants.rewardVideoCheck)
         {
-            ConsoliAds.Instance.ShowRewardedVideo(0);
+            ConsoliAds.Instance.ShowRewardedVideo(1);
             rewardedVidText.gameObject.SetActive(false);
             GameConstants.rewardVideoCheck = false;
         }

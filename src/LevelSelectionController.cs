@@ -32,6 +32,7 @@ public class LevelSelectionController : MonoBehaviour
         if (PlayerPrefs.GetInt("totallevelsno") == 0)
         {
             PlayerPrefs.SetInt("totallevelsno", 1);
+            lockImg[0].SetActive(false);
         }
         else
         {

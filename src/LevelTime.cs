@@ -40,7 +40,7 @@ public class LevelTime : MonoBehaviour
             {
                 timerText = timerText + (int)minutes + ":";
             }
-            timerText += ((int)seconds).ToString();
+            timerText += ((int)seconds).ToString(minutes > 1 ? "00" : "0");
             textMesh.text = timerText;
         }
     }

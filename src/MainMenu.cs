@@ -133,7 +133,7 @@ public class MainMenu : MonoBehaviour
 	/// <summary>
 	/// Renders the main camera into a screen-sized texture and copies it into a readable Texture2D.
 	/// The camera target and the active render texture are reset afterwards so normal rendering
-	/// continues.
+	/// continues, and the render texture is destroyed.
 	/// </summary>
 	public Texture2D ShareTexture2d()
 	{
@@ -150,6 +150,7 @@ public class MainMenu : MonoBehaviour
 		texturePass.Apply();
 		Camera.main.targetTexture = null; //added for fix of Render Texture displaying
 		RenderTexture.active = null; //and readpixel memory leak
+		Destroy(rendTexture);
 		return texturePass;
 	}
 	/// <summary>

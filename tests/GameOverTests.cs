@@ -92,6 +92,8 @@ public class GameOverTests
         host.Run("click GameManager.DoubleCoinsClick");
         Assert.Equal(20, Play.Coins);
         Assert.Equal("20", Play.Text("coinScoreText"));
+        // The offer is spent: its button can't double the coins again.
+        Assert.False(Play.Shown("doubleCoinsButton"));
     }
 
     [Fact]
@@ -118,7 +120,7 @@ public class GameOverTests
         Assert.True(GameManager.instance.GetCorners >= 2);
         Assert.True(Play.Car);
         host.Frames(61);
-        Assert.False(Play.Shown("freRun") || Play.Car.headStart);
+        Assert.False(Play.Shown("freRun") || (Play.Car && Play.Car.headStart));
 
         // The video is spent, so the next wall ends the run with no revive offer.
         for (int i = 0; i < 1200 && Play.Car; i++) host.Frames(1);
