@@ -207,7 +207,7 @@ public class CarController_Mobile : MonoBehaviour
 
         currentSpeed = 0f;
         // Scales both distance gain in Update and straight-line movement in MoveForward.
-        GameConstants.cornerCount = .7f;
+        GameConstants.speedFactor = .7f;
 
         StartCoroutine(CountDownCoroutine());
     }
@@ -383,9 +383,9 @@ public class CarController_Mobile : MonoBehaviour
     {
         if (!canDrive || crashed) return; // Don't move at all until start counter
 
-        // Distance grows at 4 × cornerCount per second regardless of currentSpeed. At the starting
+        // Distance grows at 4 × speedFactor per second regardless of currentSpeed. At the starting
         // 0.7 that is 2.8 per second.
-        distVal += 4f * GameConstants.cornerCount * Time.deltaTime;
+        distVal += 4f * GameConstants.speedFactor * Time.deltaTime;
         distance.text = distVal.ToString("F"); // Update distance
 
         #region Touch and move the screen
@@ -505,7 +505,7 @@ public class CarController_Mobile : MonoBehaviour
 
         // Position uses speed, not currentSpeed. currentSpeed only affects centering rate, wheel
         // spin and smoke alpha.
-        trans.Translate(currDirection * speed * GameConstants.cornerCount * Time.deltaTime, Space.World); // Move forward until the state is changed
+        trans.Translate(currDirection * speed * GameConstants.speedFactor * Time.deltaTime, Space.World); // Move forward until the state is changed
 
         // Centering runs only after the corner trigger is left, so it does not fight the drift.
         if (cornerPassed)
@@ -547,7 +547,7 @@ public class CarController_Mobile : MonoBehaviour
     private void Drift()
     {
         TurnSmoke(true);
-        // Unlike MoveForward, drift movement is not scaled by cornerCount.
+        // Unlike MoveForward, drift movement is not scaled by speedFactor.
         trans.Translate(currDirection * speed * Time.deltaTime, Space.World);
 
         // Lessen speed while drifting so the car can dinamically approach target speed after corner

@@ -20,7 +20,7 @@ public static class GameConstants
     public static string MoreAppsLink = "https://studio.example/apps";
 
     // Drift run speed factor; each corner adds to it.
-    public static float cornerCount;
+    public static float speedFactor;
     // The rate-us panel comes on every third death.
     public static int rateUsCount = 1;
     public static int GPEndCount;

@@ -84,8 +84,8 @@ public class GameManager : MonoBehaviour {
     public void CornerPassed()
     {
         corners++;
-        // Each corner adds 0.03 to the shared GameConstants.cornerCount.
-        GameConstants.cornerCount += 0.03f;
+        // Each corner adds 0.03 to the shared GameConstants.speedFactor.
+        GameConstants.speedFactor += 0.03f;
         cornersPassedText.text = corners.ToString();
     }
 

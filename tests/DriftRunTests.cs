@@ -26,7 +26,7 @@ public class DriftRunTests
         ParticleSystem smoke = Play.Car.GetComponentsInChildren<ParticleSystem>()[0];
         Assert.True(Play.TakeCorner(host, 0f));
         Assert.Equal("1", Play.Text("cornersPassedText"));
-        Assert.Equal(0.73f, GameConstants.cornerCount, 3);
+        Assert.Equal(0.73f, GameConstants.speedFactor, 3);
         Assert.NotEqual(firstCorner, Play.NextCorner);
         Assert.True(float.Parse(Play.Text("driftScoreText")) > 0f);
         Assert.True(Play.Car.distVal > 5f);
