@@ -27,7 +27,7 @@ public class CarController_Mobile : MonoBehaviour
     
     // Car variables
     private bool pressed;                                   // holds true if the finger is touched on the screen
-    protected const float k_DefaultInvinsibleTime = 2f;     // The default amount of time to make the player temporarily invincible after a hit.
+    protected const float k_DefaultInvincibleTime = 2f;     // The default amount of time to make the player temporarily invincible after a hit.
 
     private List<ParticleSystem> smoke = new List<ParticleSystem>(4); // Tire smoke particle systems
 
@@ -746,10 +746,10 @@ public class CarController_Mobile : MonoBehaviour
         }
     }
 
-    IEnumerator SetInvisibleCoroutine()
+    IEnumerator SetInvincibleCoroutine()
     {
         yield return new WaitForSeconds(0.05f);
         isInvincible = true;
-        StopCoroutine(SetInvisibleCoroutine());
+        StopCoroutine(SetInvincibleCoroutine());
     }
 }

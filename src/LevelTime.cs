@@ -30,7 +30,7 @@ public class LevelTime : MonoBehaviour
                 gpm.showLevelFailPanel(true);
                 oneTimeCheck = true;
             }
-            calculateTimeValeus();
+            calculateTimeValues();
             string timerText = string.Empty;
             if (hours > 1)
             {
@@ -45,7 +45,7 @@ public class LevelTime : MonoBehaviour
         }
     }
 
-    void calculateTimeValeus()
+    void calculateTimeValues()
     {
         minutes = levelTime / 60;
         hours = minutes / 60;
