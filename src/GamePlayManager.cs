@@ -218,14 +218,11 @@ public class GamePlayManager : MonoBehaviour
     }
     public void checkNextLevel()
     {
-        int temp = GameConstants.activeLevel;
-
         if (GameConstants.activeLevel >= PlayerPrefs.GetInt("totallevelsno"))
             {
             Debug.Log("checkNextLevel true Before: " + PlayerPrefs.GetInt("totallevelsno", 0));
-            temp = temp + 1;
             GameConstants.activeLevel = GameConstants.activeLevel + 1;
-            PlayerPrefs.SetInt("totallevelsno", temp);
+            PlayerPrefs.SetInt("totallevelsno", GameConstants.activeLevel);
             PlayerPrefs.Save();
             Debug.Log("checkNextLevel true After: " + PlayerPrefs.GetInt("totallevelsno", 0));
             }
@@ -233,7 +230,6 @@ public class GamePlayManager : MonoBehaviour
             {
                 Debug.Log("checkNextLevel false");
 
-            temp = temp + 1;
             GameConstants.activeLevel = GameConstants.activeLevel + 1;
             }
     }

@@ -584,7 +584,7 @@ public class MainMenu : MonoBehaviour
     {
         Transform wheel;
 
-        GameObject body = Instantiate(info.carBody) as GameObject;
+        GameObject body = Instantiate(info.carBody);
 
         // Front Left Wheel
         wheel = body.transform.Find("FLWheel");

@@ -27,9 +27,8 @@ public class SmoothRandomPosition : MonoBehaviour
         time -= Time.deltaTime;
         if (time <= 0f)
         {
-            Vector3 tmpOffset = Random.insideUnitSphere * range;
-            offset = tmpOffset;
-            mag = tmpOffset.magnitude;
+            offset = Random.insideUnitSphere * range;
+            mag = offset.magnitude;
             // spd grows with mag, so the retarget time 1/spd becomes longer for small offsets. For
             // example, speed 0.5 and mag 0.1 give 20 seconds. A zero magnitude would make it
             // infinite.

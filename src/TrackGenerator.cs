@@ -59,8 +59,7 @@ public class TrackGenerator : MonoBehaviour
     {
         // Range(0, 2) returns 0 or 1, which maps to -1 or +1, a random left or right turn.
         float dir = Random.Range(0, 2) * 2 - 1;
-        Vector3 nextDirection = Quaternion.AngleAxis(90f * dir, Vector3.up) * lastDirection;
-        return nextDirection;        
+        return Quaternion.AngleAxis(90f * dir, Vector3.up) * lastDirection;
     }
 
     void UpdateDirections()
@@ -139,8 +138,7 @@ public class TrackGenerator : MonoBehaviour
             row.activeParts = new List<GameObject>(length);
             for (int i = 0; i < length; i++ )
             {
-                GameObject go = straightPool[i];
-                row.activeParts.Add(go);
+                row.activeParts.Add(straightPool[i]);
             }                
             straightPool.RemoveRange(0, length);
         }
@@ -218,9 +216,8 @@ class Row
     /// tile and returns that position, where the next row starts. A negative x scale mirrors the
     /// corner for right turns.
     /// </summary>
-    public Vector3 PlaceRow(Vector3 _currPos, float size, bool right)
+    public Vector3 PlaceRow(Vector3 currPos, float size, bool right)
     {      
-        Vector3 currPos = _currPos;
         Quaternion rot = Quaternion.LookRotation(currDir, Vector3.up);
         
         for (int i = 0; i < activeParts.Count;i++)
