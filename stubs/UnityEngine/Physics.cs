@@ -93,9 +93,12 @@ namespace UnityEngine
             {
                 List<Collider> own = body.GetComponentsInChildren<Collider>().ToList();
                 foreach (Collider c in own)
+                {
+                    Bounds box = c.WorldBounds();
                     foreach (Collider o in all)
-                        if (!own.Contains(o) && c.WorldBounds().Intersects(o.WorldBounds()))
+                        if (!own.Contains(o) && box.Intersects(o.WorldBounds()))
                             now.Add(Tuple.Create(c, o));
+                }
             }
             foreach (Tuple<Collider, Collider> pair in now)
             {
